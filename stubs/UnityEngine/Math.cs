@@ -57,8 +57,9 @@ namespace UnityEngine
         // The rotation whose forward (z) is the given direction and whose up leans to upwards; none for a zero direction.
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
         {
-            Vector3 f = forward.normalized, r = Vector3.Cross(upwards, f).normalized, u = Vector3.Cross(f, r);
+            Vector3 f = forward.normalized;
             if (f.Equals(Vector3.zero)) return identity;
+            Vector3 r = Vector3.Cross(upwards, f).normalized, u = Vector3.Cross(f, r);
             float trace = r.x + u.y + f.z, s;
             if (trace > 0)
             {
