@@ -33,12 +33,13 @@ public class SpiralGizmoWithQuad : MonoBehaviour
     private MeshFilter meshFilter;
     private MeshRenderer meshRenderer;
     private MeshCollider meshCollider;
+    private Mesh quadMesh; // Mesh made by this script, reused on each rebuild
 
     private float spiralLength;
 
     private void OnValidate()
     {
-        // This rebuilds a new mesh on every inspector change.
+        // This rebuilds the mesh on every inspector change.
         GenerateFlatQuadMesh();  // Generates flat quad mesh on this GameObject
     }
 
@@ -126,8 +127,10 @@ public class SpiralGizmoWithQuad : MonoBehaviour
             triangles.Add(topRight);
         }
 
-        // Create the mesh on the GameObject itself
-        Mesh mesh = new Mesh();
+        // Create the mesh on the GameObject itself, or clear the one made before
+        if (quadMesh == null) quadMesh = new Mesh();
+        Mesh mesh = quadMesh;
+        mesh.Clear();
         mesh.vertices = vertices.ToArray();
         mesh.triangles = triangles.ToArray();
         mesh.uv = uvs.ToArray();

@@ -12,6 +12,14 @@ namespace UnityEngine
         public Vector2[] uv;
         public Vector3[] normals;
 
+        public void Clear()
+        {
+            vertices = new Vector3[0];
+            triangles = new int[0];
+            uv = new Vector2[0];
+            normals = new Vector3[0];
+        }
+
         // Each vertex's normal is the sum of its triangles' normals, made unit length.
         public void RecalculateNormals()
         {
