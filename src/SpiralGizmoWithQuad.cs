@@ -227,19 +227,19 @@ public class SpiralGizmoWithQuad : MonoBehaviour
     private Quaternion GetSpiralRotation(Vector3 spiralPosition)
     {
         // Direction from the center of the spiral to the position (X and Z plane)
-        Vector3 directionToCenter = spiralPosition - transform.position;
+        Vector3 directionFromCenter = spiralPosition - transform.position;
         // A point on the axis gives a zero direction, and Unity then returns the identity
         // rotation.
-        directionToCenter.y = 0; // Keep rotation only in the horizontal plane
+        directionFromCenter.y = 0; // Keep rotation only in the horizontal plane
 
         // Create rotation that points away from the center of the spiral
-        Quaternion lookAtCenter = Quaternion.LookRotation(directionToCenter.normalized, Vector3.up);
+        Quaternion lookAwayFromCenter = Quaternion.LookRotation(directionFromCenter.normalized, Vector3.up);
 
         // Add a 90-degree rotation along the Y-axis to correct the orientation
         Quaternion correctOrientation = Quaternion.Euler(0, 90, 0);
 
         // Combine both rotations (radial direction and additional 90-degree rotation)
-        return lookAtCenter * correctOrientation;
+        return lookAwayFromCenter * correctOrientation;
     }
 
     [ContextMenu("Duplicate Children on Spiral")]
